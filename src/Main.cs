@@ -141,15 +141,8 @@ public class Main : MonoBehaviour {
 			Fighters[i].gameObject.SetActive(false);
 			FighterName[i].gameObject.SetActive(false);
 		}
-		// Only one arrow is hidden per call. The other keeps whatever state it had before.
-		if (now == 0) {
-			backButton.gameObject.SetActive(false);
-		} else if (now == Fighters.Length - 1) {
-			nextButton.gameObject.SetActive(false);
-		} else {
-			nextButton.gameObject.SetActive(true);
-			backButton.gameObject.SetActive(true);
-		}
+		backButton.gameObject.SetActive(now != 0);
+		nextButton.gameObject.SetActive(now != Fighters.Length - 1);
 		Fighters [now].gameObject.SetActive (true);
 		FighterName [now].gameObject.SetActive (true);
 		// An owned fighter shows "Play" when it is the selected one and "Sellect" otherwise. An
@@ -222,6 +215,7 @@ public class Main : MonoBehaviour {
 
 				coin = coin - price [now];
 				PlayerPrefs.SetInt ("Coin", coin);
+				coinText.text = coin.ToString ();
 				PlayerPrefs.SetInt("" + now, 1);
 				PlayerPrefs.Save ();
 				display ();
@@ -293,6 +287,7 @@ public class Main : MonoBehaviour {
 				audioMain.clip = clickBuy;
 				audioMain.Play();
 				PlayerPrefs.SetInt ("Coin", coin);
+				coinText.text = coin.ToString ();
 				PlayerPrefs.SetInt ("" + lv, 1);
 				PlayerPrefs.Save ();
 				DisplayMap();
