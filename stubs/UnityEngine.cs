@@ -50,7 +50,13 @@ namespace UnityEngine {
 			return c;
 		}
 
-		public T GetComponent<T> () where T : Component { return components.OfType<T>().FirstOrDefault(); }
+		// As in Unity, a destroyed object can't be asked for its components.
+		public T GetComponent<T> () where T : Component
+		{
+			if (destroyed)
+				throw new System.InvalidOperationException(name + " has been destroyed");
+			return components.OfType<T>().FirstOrDefault();
+		}
 
 		// Calls the named method, public or not, on each script of this object that has it.
 		public void SendMessage (string methodName)
