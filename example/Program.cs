@@ -85,8 +85,10 @@ public static class Scenes {
 			: p.ParameterType == typeof(string) ? words[1]
 			: (object)Object.scene.FirstOrDefault(g => g.name == words[1])).ToArray();
 		method.Invoke(script, args);
-		if (Application.levelToLoad != null)
+		if (Application.levelToLoad != null) {
+			Show();
 			Load(Application.levelToLoad);
+		}
 		return true;
 	}
 
