@@ -12,7 +12,7 @@ public class EnemyDead : FlightOnDead {
 	{
 		// Only kills made by an object with a PlayerManager add score. A null or destroyed killer
 		// adds nothing.
-		if ((bool)killer && killer.gameObject.GetComponent<PlayerManager>()) 
+		if (killer && killer.gameObject.GetComponent<PlayerManager>()) 
 		{
 			GameManager gm = (GameManager)FindObjectOfType(typeof(GameManager));
 			gm.AddScore(ScoreAdd);
