@@ -3,9 +3,9 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of ../shared/jobs.md, through the scenes and button presses of the start (example/).
-public class JobTests {
-	public JobTests ()
+// One test for each thing the game offers a player, through the scenes and button presses of the start (example/).
+public class GameTests {
+	public GameTests ()
 	{
 		PlayerPrefs.DeleteAll();
 		Application.quit = false;
